@@ -1,0 +1,87 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
+
+/// <summary>
+/// Wanders between random walk points. An arrow hit drops Food, adds one to the saved TargetReached
+/// count, and destroys the animal three seconds later.
+/// </summary>
+public class Animals : MonoBehaviour
+{
+    public float distance;
+    public NavMeshAgent nav;
+    Animation anim;
+    public GameObject[] walkPoints;
+    public GameObject Food;
+    int temp = 0;
+    bool death = false;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        // The integer Random.Range excludes its upper bound, so temp is always a valid index. An
+        // empty walkPoints array throws here.
+        temp = Random.Range(0, walkPoints.Length);
+        nav = GetComponent<NavMeshAgent>();
+        anim = GetComponent<Animation>();
+        if (gameObject.tag == "Rabbit")
+            anim.Play("hop");
+        else
+            anim.Play("walk");
+        nav.SetDestination(walkPoints[temp].transform.position);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        distance = Vector3.Distance(gameObject.transform.position, walkPoints[temp].transform.position);
+        if (distance < nav.stoppingDistance)
+        {
+            // After death no new walk point is chosen, so the walk or hop animation never replaces
+            // the death animation.
+            if (!death)
+            {
+                temp = Random.Range(0, walkPoints.Length);
+
+                if (gameObject.tag == "Rabbit")
+                    anim.Play("hop");
+                else
+                    anim.Play("walk");
+
+                nav.SetDestination(walkPoints[temp].transform.position);
+            }
+        }
+    }
+
+
+
+    private void OnTriggerEnter(Collider obj)
+    {
+        print(obj.tag + " -: is this an arrow");
+        if (obj.tag=="Arrow")
+        {
+
+            if (GetComponent<bl_MiniMapItem>())
+            {
+                GetComponent<bl_MiniMapItem>().DestroyItem(true);
+                print("Destroyed minimap item civillian");
+            }
+                
+            death = true;
+            // CloseDoorCastle reads this persisted count and acts only on 0 or 2.
+            PlayerPrefs.SetInt("TargetReached", 1 + PlayerPrefs.GetInt("TargetReached"));
+            Instantiate(Food, gameObject.transform.position, Quaternion.identity);
+            anim.Play("death");
+            nav.Stop();
+            // The delay gives the death animation time to play before the object is removed.
+            StartCoroutine("Wait_for_seconds");
+        }
+    }
+
+    IEnumerator Wait_for_seconds()
+    {
+        yield return new WaitForSeconds(3);
+        Destroy(gameObject);
+    }
+}
