@@ -73,6 +73,7 @@ public class CrossPromoIcon : MonoBehaviour {
     }
 
     public void CrossPromoClick() {
+        Application.OpenURL("market://details?id=" + packageName);
     }
 
 }

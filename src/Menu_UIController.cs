@@ -78,10 +78,16 @@ public class Menu_UIController : MonoBehaviour {
        
     }
 
-	public void More(){}
+	public void More()
+	{
+		Application.OpenURL("market://search?q=pub:" + Application.companyName);
+	}
 
 
-	public void RateUs(){}
+	public void RateUs()
+	{
+		Application.OpenURL("market://details?id=" + Application.identifier);
+	}
 
 
 
