@@ -71,7 +71,7 @@ namespace UnityEngine
             // Physics halts while timeScale is 0.
             if (Time.deltaTime > 0)
                 Physics();
-            foreach (var component in Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList())
+            foreach (var component in ActiveComponents().ToList())
                 component.EngineUpdate();
             foreach (var behaviour in behaviours.Where(b => b.started))
             {
@@ -95,8 +95,9 @@ namespace UnityEngine
             Input.down.Clear();
         }
 
-        internal static List<MonoBehaviour> Behaviours() =>
-            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        static IEnumerable<Component> ActiveComponents() => Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components);
+
+        internal static List<MonoBehaviour> Behaviours() => ActiveComponents().OfType<MonoBehaviour>().ToList();
 
         /// <summary>
         /// Calls a script's method by name, private ones included, as Unity sends its messages.
@@ -126,7 +127,7 @@ namespace UnityEngine
         /// </summary>
         static void Physics()
         {
-            var colliders = Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().ToList();
+            var colliders = ActiveComponents().OfType<Collider>().ToList();
             var touching = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
             {
