@@ -59,7 +59,8 @@ public class Animals : MonoBehaviour
     private void OnTriggerEnter(Collider obj)
     {
         print(obj.tag + " -: is this an arrow");
-        if (obj.tag=="Arrow")
+        // death stops a second arrow from counting the same animal twice.
+        if (obj.tag=="Arrow" && !death)
         {
 
             if (GetComponent<bl_MiniMapItem>())

@@ -22,8 +22,7 @@ public class BoatMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // This distance is always measured to the current patrol target, even while chasing the
-        // player.
+        // Measured to the current patrol target; while chasing, it is measured to the player.
         distance = Vector3.Distance(gameObject.transform.position, Target[temp].transform.position);
         if (fire.activeSelf==false)
         {
@@ -49,6 +48,7 @@ public class BoatMovement : MonoBehaviour
         }
         else if (fire.activeSelf == true)
         {
+            distance = Vector3.Distance(gameObject.transform.position, Player.transform.position);
             if (distance > nma.stoppingDistance)
             {
                 nma.SetDestination(Player.transform.position);

@@ -26,14 +26,15 @@ public class Fishing : MonoBehaviour
     void Update()
     {
         distance = Vector3.Distance(transform.position, target[temp].position);
-        // Within 3 units counts as arrived, so a new target and speed are picked.
+        // Within 3 units counts as arrived, so a new target and speed are picked unless the fish is
+        // caught.
         if (distance > 3)//if distance greater than 3
         {
             // Speed is a per-frame step, with no deltaTime scaling.
             transform.position = Vector3.MoveTowards(transform.position, target[temp].position, Speed);
             transform.LookAt(target[temp].position);
         }
-        else
+        else if (!fishCaught)
         {
             temp = Random.Range(0, target.Length);
             Speed = Random.Range(0.009f, 0.02f);

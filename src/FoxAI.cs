@@ -62,7 +62,7 @@ public class FoxAI : MonoBehaviour
     }
     void OnTriggerEnter(Collider obj)
     {
-        if (obj.tag == "Player")
+        if (obj.tag == "Player" && temp)
         {
             TargetFound = true;
         }

@@ -79,13 +79,17 @@ public class InventoryHandler : MonoBehaviour
     }
     void OnTriggerExit(Collider obj)
     {
-        // Fires for any collider, tagged or not, and leaves InRage pointing at the last item.
+        // Fires for any collider, tagged or not, and clears InRage; OnTriggerStay sets it again
+        // while an item is still in range.
         PickBtn.SetActive(false);
+        InRage = null;
 
     }
     public void PickObj()
     {
-
+        // Nothing is in range, or the item is already gone.
+        if (!InRage)
+            return;
 
         if (InRage.tag == "wood")
         {
@@ -149,6 +153,7 @@ public class InventoryHandler : MonoBehaviour
 
 
         PickBtn.SetActive(false);
+        InRage = null;
     }
 
 
@@ -352,6 +357,8 @@ public class InventoryHandler : MonoBehaviour
             PlayerPrefs.SetInt("Rope", PlayerPrefs.GetInt("Rope") - 15);
             PlayerPrefs.SetInt("Base", 3);
             Base[2].SetActive(false);
+            Base[1].SetActive(false);
+            Base[0].SetActive(false);
             Base[3].SetActive(true);
             TextUpdate();
         }

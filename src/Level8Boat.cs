@@ -35,7 +35,7 @@ public class Level8Boat : MonoBehaviour
     void OnTriggerEnter(Collider obj)
     {
         print(obj.tag);
-        if (obj.tag == "Player" && Wood > PlayerPrefs.GetInt("Woods"))
+        if (obj.tag == "Player" && Wood >= PlayerPrefs.GetInt("Woods"))
         {
             Warn.SetActive(true);
         }

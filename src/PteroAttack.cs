@@ -124,7 +124,7 @@ public class PteroAttack : MonoBehaviour {
 	}
 	public void SetDescription (bool toggle) {
 		description.SetActive (toggle);
-		description.GetComponentInChildren<Text> ().text = "Attack Now!!.";
+		description.GetComponentInChildren<Text> (true).text = "Attack Now!!.";
 		if (toggle)
 			StartCoroutine (WaitForInformation());
 	}

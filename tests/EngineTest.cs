@@ -74,6 +74,8 @@ public abstract class EngineTest
         player.craftBtn.AddComponent<Button>();
         player.Base = Row(4);
         player.InvetryButtons = Row(5);
+        // Nothing is in range when a level starts.
+        player.InRage = null;
         return player;
     }
 

@@ -22,9 +22,14 @@ public class SurvivalTests : EngineTest
         var bottle = Body("waterBottle", 20, true);
         bottle.AddComponent<bl_MiniMapItem>();
         var gift = Body("GiftBox", 30, true);
+        EngineHost.Press(KeyCode.M);
         EngineHost.Step();
         Assert.False(player.PickBtn.activeSelf);
 
+        Touch(player.gameObject, 10);
+        EngineHost.Press(KeyCode.M);
+        EngineHost.Step();
+        Assert.True(wood);
         Put(player.gameObject, 10);
         EngineHost.Step();
         Assert.True(player.PickBtn.activeSelf);

@@ -130,8 +130,8 @@ public class WorldTests : EngineTest
         Assert.True(rabbit.GetComponent<Animation>().IsPlaying("hop"));
         var x = rabbit.transform.position.x;
         Assert.True(x > 3);
-        Put(arrow, x);
-        EngineHost.Step();
+        Touch(arrow, x);
+        Touch(arrow, x);
         Assert.Equal(1, PlayerPrefs.GetInt("TargetReached"));
         Assert.Equal(1, Count("Food(Clone)"));
         Assert.True(rabbit.GetComponent<Animation>().IsPlaying("death"));

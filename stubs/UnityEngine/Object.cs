@@ -64,8 +64,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
-        public T GetComponentInChildren<T>() where T : Component =>
-            GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>()).FirstOrDefault(c => c is not null);
+        /// <summary>
+        /// Inactive objects are passed over unless includeInactive is set.
+        /// </summary>
+        public T GetComponentInChildren<T>(bool includeInactive = false) where T : Component =>
+            !includeInactive && !activeInHierarchy ? null
+            : GetComponent<T>() ?? transform.children.Select(c => c.gameObject.GetComponentInChildren<T>(includeInactive)).FirstOrDefault(c => c is not null);
 
         public static GameObject Find(string name) => EngineHost.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
