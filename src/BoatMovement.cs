@@ -22,8 +22,8 @@ public class BoatMovement : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Measured to the current patrol target; while chasing, it is measured to the player.
-        distance = Vector3.Distance(gameObject.transform.position, Target[temp].transform.position);
+        // Measured to the current patrol target, or to the player while chasing.
+        distance = Vector3.Distance(gameObject.transform.position, (fire.activeSelf ? Player : Target[temp]).transform.position);
         if (fire.activeSelf==false)
         {
             if (distance > nma.stoppingDistance)
@@ -48,7 +48,6 @@ public class BoatMovement : MonoBehaviour
         }
         else if (fire.activeSelf == true)
         {
-            distance = Vector3.Distance(gameObject.transform.position, Player.transform.position);
             if (distance > nma.stoppingDistance)
             {
                 nma.SetDestination(Player.transform.position);
