@@ -14,42 +14,42 @@ public class Animals : MonoBehaviour
     Animation anim;
     public GameObject[] walkPoints;
     public GameObject Food;
-    int temp = 0;
+    int walkPointIndex = 0;
     bool death = false;
 
     // Start is called before the first frame update
     void Start()
     {
-        // The integer Random.Range excludes its upper bound, so temp is always a valid index. An
-        // empty walkPoints array throws here.
-        temp = Random.Range(0, walkPoints.Length);
+        // The integer Random.Range excludes its upper bound, so walkPointIndex is always a valid
+        // index. An empty walkPoints array throws here.
+        walkPointIndex = Random.Range(0, walkPoints.Length);
         nav = GetComponent<NavMeshAgent>();
         anim = GetComponent<Animation>();
         if (gameObject.tag == "Rabbit")
             anim.Play("hop");
         else
             anim.Play("walk");
-        nav.SetDestination(walkPoints[temp].transform.position);
+        nav.SetDestination(walkPoints[walkPointIndex].transform.position);
     }
 
     // Update is called once per frame
     void Update()
     {
-        distance = Vector3.Distance(gameObject.transform.position, walkPoints[temp].transform.position);
+        distance = Vector3.Distance(gameObject.transform.position, walkPoints[walkPointIndex].transform.position);
         if (distance < nav.stoppingDistance)
         {
             // After death no new walk point is chosen, so the walk or hop animation never replaces
             // the death animation.
             if (!death)
             {
-                temp = Random.Range(0, walkPoints.Length);
+                walkPointIndex = Random.Range(0, walkPoints.Length);
 
                 if (gameObject.tag == "Rabbit")
                     anim.Play("hop");
                 else
                     anim.Play("walk");
 
-                nav.SetDestination(walkPoints[temp].transform.position);
+                nav.SetDestination(walkPoints[walkPointIndex].transform.position);
             }
         }
     }

@@ -11,7 +11,7 @@ public class BoatMovement : MonoBehaviour
     NavMeshAgent nma;
     float distance;
     public GameObject fire, Player;
-    int temp;
+    int targetIndex;
     public bool Found;
     // Start is called before the first frame update
     void Start()
@@ -23,27 +23,27 @@ public class BoatMovement : MonoBehaviour
     void Update()
     {
         // Measured to the current patrol target, or to the player while chasing.
-        distance = Vector3.Distance(gameObject.transform.position, (fire.activeSelf ? Player : Target[temp]).transform.position);
+        distance = Vector3.Distance(gameObject.transform.position, (fire.activeSelf ? Player : Target[targetIndex]).transform.position);
         if (fire.activeSelf==false)
         {
             if (distance > nma.stoppingDistance)
             {
-                nma.SetDestination(Target[temp].transform.position);
-                gameObject.transform.LookAt(Target[temp].transform.position);
+                nma.SetDestination(Target[targetIndex].transform.position);
+                gameObject.transform.LookAt(Target[targetIndex].transform.position);
             }
             else if (distance < nma.stoppingDistance)
             {
                 // Only indices 0 and 1 are ever used, so Target needs at least two entries.
-                if (temp == 0)
+                if (targetIndex == 0)
                 {
-                    temp = 1;
+                    targetIndex = 1;
                 }
                 else
                 {
-                    temp = 0;
+                    targetIndex = 0;
                 }
                 
-                gameObject.transform.LookAt(Target[temp].transform.position);
+                gameObject.transform.LookAt(Target[targetIndex].transform.position);
             }
         }
         else if (fire.activeSelf == true)

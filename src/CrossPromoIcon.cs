@@ -43,8 +43,8 @@ public class CrossPromoIcon : MonoBehaviour {
 
         // hasTexture is set only when some header value contains "image/png", so other replies
         // never replace the icon.
-        foreach (string i in www.responseHeaders.Values) {
-            if (i.Contains("image/png")) {
+        foreach (string header in www.responseHeaders.Values) {
+            if (header.Contains("image/png")) {
                 hasTexture = true;
             }
         }

@@ -13,7 +13,7 @@ public class FoxAI : MonoBehaviour
     float distance;
     Animation anim;
     public bool TargetFound;
-    bool temp = true;
+    bool alive = true;
     public GameObject Food;
     public int Health = 15;
     // Use this for initialization
@@ -62,7 +62,7 @@ public class FoxAI : MonoBehaviour
     }
     void OnTriggerEnter(Collider obj)
     {
-        if (obj.tag == "Player" && temp)
+        if (obj.tag == "Player" && alive)
         {
             TargetFound = true;
         }
@@ -72,12 +72,12 @@ public class FoxAI : MonoBehaviour
             if (obj.GetComponent<MeshRenderer>().enabled)
             {
                 Health = Health - 1;
-                // temp makes the death sequence run only once, even when more hits arrive
+                // alive makes the death sequence run only once, even when more hits arrive
                 // afterwards.
-                if (Health < 1 && temp)
+                if (Health < 1 && alive)
                 {
                     nma.Stop();
-                    temp = false;
+                    alive = false;
                     TargetFound = false;
                     if (this.gameObject.name != "BEAR")
                     {

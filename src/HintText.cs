@@ -7,7 +7,7 @@ public class HintText : MonoBehaviour
 {
     public string[] Hintstxt;
     public Text AssignedText;
-    int temp;
+    int hintIndex;
     void Start()
     {
         StartCoroutine(Hints());
@@ -25,8 +25,8 @@ public class HintText : MonoBehaviour
         // hints may repeat.
         for (int i = 0; i < Hintstxt.Length; i++)
         {
-            temp = Random.Range(0, Hintstxt.Length);
-            AssignedText.text = Hintstxt[temp];
+            hintIndex = Random.Range(0, Hintstxt.Length);
+            AssignedText.text = Hintstxt[hintIndex];
             yield return new WaitForSeconds(5f);
         }
     }

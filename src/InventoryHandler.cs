@@ -267,18 +267,18 @@ public class InventoryHandler : MonoBehaviour
     /// <summary>
     /// Static, so it is shared by every instance and starts false only once per run.
     /// </summary>
-    static bool Invent = false;
+    static bool inventoryOpen = false;
     public void InventoryClicked()
     {
-        if (!Invent)
+        if (!inventoryOpen)
         {
             MainInventry.SetActive(true);
-            Invent = true;
+            inventoryOpen = true;
         }
         else
         {
             MainInventry.SetActive(false);
-            Invent = false;
+            inventoryOpen = false;
         }
     }
     public void BasesClicked()

@@ -209,9 +209,9 @@ public class Menu_UIController : MonoBehaviour {
     /// <summary>
     /// "popup" shows the prompt, "Yes" quits and "No" hides it. Any other value is ignored.
     /// </summary>
-    public void AppExitClicked (string senderPAram)
+    public void AppExitClicked (string senderParam)
     {
-        switch (senderPAram)
+        switch (senderParam)
         {
 
             case "popup":

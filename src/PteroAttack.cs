@@ -16,12 +16,12 @@ public class PteroAttack : MonoBehaviour {
 	public bool isFlying = true;
 	private bool isPlayer = true;
 	public bool isSLowMo;
-	Animator a;
+	Animator animator;
 	private bool isDestinationFound, slowMoStart;
 	// Use this for initialization
 	void Start () {
 		if (isFlying) {
-			a = GetComponent<Animator> (); 
+			animator = GetComponent<Animator> (); 
 		}
 		// A new transform acts as the waypoint. Parented to target, it follows the player;
 		// unparented, it stays fixed at a detour point.
@@ -37,13 +37,13 @@ public class PteroAttack : MonoBehaviour {
 		if (GetComponent<DinosaurHealth> ().dead) {
 			Time.timeScale = 1f;
 			if (isFlying) {
-				a.SetBool ("attack", false);
+				animator.SetBool ("attack", false);
 
 			}
 			return;
 		}
 		if (isFlying) {
-			a.SetBool ("attack", true); 
+			animator.SetBool ("attack", true); 
 		} 
 		if (CheckPlayerDistanceRange ()) {
 			return;
