@@ -57,7 +57,7 @@ public class CrossPromoIcon : MonoBehaviour {
     public static bool HasConnection() {
         try {
             //DNS domain name system
-            System.Net.IPHostEntry i = System.Net.Dns.GetHostEntry("www.google.com");
+            Dns.GetHostEntry("www.google.com");
             return true;
         } catch {
             return false;

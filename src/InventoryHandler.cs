@@ -100,7 +100,7 @@ public class InventoryHandler : MonoBehaviour
             PlayerPrefs.SetInt("Woods", PlayerPrefs.GetInt("Woods") + 1);
             Woods = PlayerPrefs.GetInt("Woods");
             WoodsText.text = "x" + Woods;
-            Destroy(InRage.gameObject);
+            Destroy(InRage);
         }
         else if (InRage.tag == "stone")
         {
@@ -109,7 +109,7 @@ public class InventoryHandler : MonoBehaviour
             PlayerPrefs.SetInt("Stones", PlayerPrefs.GetInt("Stones") + 1);
             Stones = PlayerPrefs.GetInt("Stones");
             StonesText.text = "x" + Stones;
-            Destroy(InRage.gameObject);
+            Destroy(InRage);
         }
         else if (InRage.tag == "waterBottle")
         {
@@ -117,14 +117,14 @@ public class InventoryHandler : MonoBehaviour
             WaterBottles = PlayerPrefs.GetInt("WaterBottles");
             WaterBottlesText.text = "x" + WaterBottles;
             // Deactivated rather than destroyed, so the object stays in the scene.
-            InRage.gameObject.SetActive(false);
+            InRage.SetActive(false);
         }
         else if (InRage.tag == "food")
         {
             PlayerPrefs.SetInt("Food", PlayerPrefs.GetInt("Food") + 1);
             Food = PlayerPrefs.GetInt("Food");
             FoodText.text = "x" + Food;
-            Destroy(InRage.gameObject);
+            Destroy(InRage);
         }
         else if (InRage.tag == "rope")
         {
@@ -133,7 +133,7 @@ public class InventoryHandler : MonoBehaviour
             PlayerPrefs.SetInt("Rope", PlayerPrefs.GetInt("Rope") + 1);
             Rope = PlayerPrefs.GetInt("Rope");
             RopeText.text = "x" + Rope;
-            Destroy(InRage.gameObject);
+            Destroy(InRage);
         }
         else if (InRage.tag == "GiftBox")
         {

@@ -178,8 +178,7 @@ public class Menu_UIController : MonoBehaviour {
 				Application.LoadLevelAsync(2);
 			}
 		
-			String strLevel = "Level" + level;
-			ConsoliAds.Instance.LogScreen (strLevel);
+			ConsoliAds.Instance.LogScreen ("Level" + level);
 		}
 	}
 

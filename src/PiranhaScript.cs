@@ -19,7 +19,7 @@ public class PiranhaScript : MonoBehaviour {
         {
             GameStart = false;
             // Sets alpha to zero instantly so the logo is invisible before the fade-in.
-            Logo.GetComponent<Image>().CrossFadeAlpha(0.0f, 0.0f, false);
+            Logo.CrossFadeAlpha(0.0f, 0.0f, false);
             StartCoroutine(StartAnim());
         }
         else
@@ -54,11 +54,11 @@ public class PiranhaScript : MonoBehaviour {
 	{
         yield return new WaitForSeconds(1.0f);
         Logo.transform.localPosition = Vector3.zero;
-        Logo.GetComponent<Image>().CrossFadeAlpha(1.0f, 3.0f, false);
+        Logo.CrossFadeAlpha(1.0f, 3.0f, false);
         BG.GetComponent<Image>().CrossFadeAlpha(1.0f, 3.0f, false);
 		yield return new WaitForSeconds(5.0f);
         ConsoliAds.Instance.ShowInterstitial(7);
-		Logo.GetComponent<Image>().CrossFadeAlpha(0.0f, 2.0f, false);
+		Logo.CrossFadeAlpha(0.0f, 2.0f, false);
 		BG.GetComponent<Image>().CrossFadeAlpha(0.0f, 2.0f, false);
 		   
 

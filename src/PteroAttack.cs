@@ -54,10 +54,9 @@ public class PteroAttack : MonoBehaviour {
 			slowMoStart = false;
 		}
 		if (dist > range) {
-			float tempRange = (dist - range); 
 			// Slow motion starts only within 7 units beyond range, at normal time, while heading
 			// for the player. For example, range 5 and dist 11 gives Floor(6) < 7.
-			if (Mathf.Floor (tempRange) < 7f && isSLowMo && Time.timeScale >= 1f && currentDest.position == target.position) {
+			if (Mathf.Floor (dist - range) < 7f && isSLowMo && Time.timeScale >= 1f && currentDest.position == target.position) {
 				Time.timeScale = 0.15f;
 				if (description) {
 					SetDescription (true);
@@ -110,7 +109,7 @@ public class PteroAttack : MonoBehaviour {
 
 	bool CheckPlayerDistanceRange () {
 		 playerDist = Vector3.Distance (transform.position, target.position); 
-		return playerDist > maxRange ? true : false; 
+		return playerDist > maxRange; 
 	}
 
 	void SetSound () {
